@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class resolutionInit : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class shadowController : MonoBehaviour
+{
+    GameObject GO;
+    private bool shouldDisplayShadows = false;
+    public float shadowHeight;
+    public int riderOrBike;
+    Projector proj;
+
+    void Start()
+    {
+        proj = transform.GetComponent<Projector>();
+        if (riderOrBike == 1)
+        {
+            GO = GameObject.Find("HipControl");
+        }
+        else
+        {
+            GO = GameObject.Find("Bike");
+        }
+
+        if (PlayerPrefs.GetInt("graphicsQuality") == 1)
+        {
+            shouldDisplayShadows = false;
+            proj.enabled = false;
+        }
+        else
+        {
+            shouldDisplayShadows = true;
+        }
+    }
+
+    public void Enable()
+    {
+        if (shouldDisplayShadows)
+        {
+            proj.enabled = true;
+        }
+    }
+
+    public void Disable()
+    {
+        if (shouldDisplayShadows)
+        {
+            proj.enabled = false;
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (shouldDisplayShadows)
+        {
+            Vector3 shadowPos = new Vector3(GO.transform.position.x, GO.transform.position.y + shadowHeight, GO.transform.position.z);
+            transform.position = shadowPos;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class menuMusicInit : MonoBehaviour {
+
+	void Start()
+	{
+		MusicManager.Instance.CheckThenPlayMenuMusic();
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class okayButtonController : MonoBehaviour
+{
+	UIController uiController;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		uiController = GameObject.Find("UI Root").GetComponent<UIController>();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+	
+	void OnClick()
+	{
+		uiController.DismissUnlockMessage();
+	}
+}

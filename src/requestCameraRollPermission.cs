@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class requestCameraRollPermission : MonoBehaviour {
+
+    public void DisplayCameraRollPermissionMessage()
+    {
+    }
+}
