@@ -52,6 +52,8 @@ public static class Host
             case "release": Button(a[1]).Release(); Engine.Frame(); break;
             case "tap": Button(a[1]).Press(); Engine.Frame(); Button(a[1]).Release(); Engine.Frame(); break;
             case "stick": Stick(a); Engine.Frame(); break;
+            case "swipe": Object(a[1]).GetComponent<SpringPanel>().target = new Vector3(float.Parse(a[2], inv), 0, 0); Engine.Frame(); break; // a drag that NGUI springs to x
+            case "moregames": MoreGamesButton.IsMoreGamesOpen = a[1] == "open"; MoreGamesButton.MoreGamesJustClosed = a[1] == "closed"; Engine.Frame(); break; // the cross-promotion overlay: open, closed
             case "key": Engine.SetKey(a[1], a[2] == "down"); Engine.Frame(); break;
             case "axis": Engine.SetAxis(a[1], float.Parse(a[2], inv)); Engine.Frame(); break;
             case "tilt": Engine.SetAcceleration(new Vector3(float.Parse(a[1], inv), 0, 0)); Engine.Frame(); break;
@@ -84,9 +86,12 @@ public static class Host
         else stick.SetStick(float.Parse(a[1], inv), float.Parse(a[2], inv));
     }
 
+    /// <summary>The object of that name or path; "NAME#N" is the Nth of them in the scene (clones share one name).</summary>
     public static GameObject Object(string name)
     {
-        GameObject go = GameObject.Find(name) ?? Engine.SceneObjects().FirstOrDefault(o => o.name == name || Path(o) == name);
+        int hash = name.LastIndexOf('#'), n;
+        if (hash < 1 || !int.TryParse(name.Substring(hash + 1), out n)) n = 1; else name = name.Substring(0, hash);
+        GameObject go = (n == 1 ? GameObject.Find(name) : null) ?? Engine.SceneObjects().Where(o => o.name == name || Path(o) == name || Path(o).EndsWith("/" + name)).Skip(n - 1).FirstOrDefault();
         if (go == null) throw new ArgumentException("no object \"" + name + "\" in " + Application.loadedLevelName);
         return go;
     }
@@ -165,6 +170,9 @@ public static class Host
         if (v == null || (v is Object && !(Object)v)) return "null";
         if (v is string) return "\"" + v + "\"";
         if (v is float) return ((float)v).ToString("0.###", inv);
+        Material m = v as Material;   // with the shader values the scripts set (vertexColor's _Color, BlurControl's _blurSizeXY)
+        if (m != null && m.HasProperty("_Color")) return m.name + " (_Color=" + m.color + ")";
+        if (m != null && m.HasProperty("_blurSizeXY")) return m.name + " (_blurSizeXY=" + Format(m.GetFloat("_blurSizeXY")) + ")";
         if (v is Object) return ((Object)v).name;
         if (v is IList) return "[" + string.Join(", ", ((IList)v).Cast<object>().Select(Format)) + "]";
         return Convert.ToString(v, inv);

@@ -11,7 +11,8 @@
 // Values: numbers, true/false, "text" or bare text, (x,y,z) vectors and (r,g,b,a) colours, enum names,
 // @Name or @Path/Child (an object built in the scene: the field's type picks the object, its transform or a
 // component), res:Path (Resources.Load), new:Name (a blank asset of the field's type: missing art),
-// Type.Method (for an NGUI onClick list: a delegate calling that method of the first object holding Type).
+// Type.Method[@Object] (for an NGUI onClick list: a delegate calling that method of the first object holding
+// Type, or of the named object).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -268,9 +269,13 @@ public static class SceneLoader
         }
         if (type == typeof(EventDelegate))
         {
-            int dot = value.LastIndexOf('.');
-            Type owner = componentTypes[value.Substring(0, dot)];
-            Component target = built.Select(g => g.GetComponent(owner)).First(x => x != null);
+            int at = value.IndexOf('@');
+            string call = at < 0 ? value : value.Substring(0, at);
+            int dot = call.LastIndexOf('.');
+            Type owner = componentTypes[call.Substring(0, dot)];
+            Component target = at < 0 ? built.Select(g => g.GetComponent(owner)).First(x => x != null)
+                : Find(built, value.Substring(at + 1)).GetComponent(owner);
+            value = call;
             return new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, value.Substring(dot + 1)));
         }
         return Parse(type, value);

@@ -355,6 +355,7 @@ public class levelSelectController : MonoBehaviour {
 		GameManager.Instance.PreviousScene = Application.loadedLevelName;
 		GameManager.Instance.levelToLoad = levelData.levelFileName;
 		GameManager.Instance.currentLevelChallenges = levelData;
+		GameManager.Instance.levelIdentifier = levelNumber;
 		Application.LoadLevel("Loading Scene");
 		
 		GameManager.Instance.panelPosition = containerPanel.transform.localPosition;
