@@ -12,7 +12,7 @@ public static class Host
 {
     static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
-    /// <summary>A new run: everything reset, every scene registered, the boot scene loaded and its first frame run.</summary>
+    /// <summary>A new run: everything reset, every scene registered, the boot scene's frame run, which loads "Main Menu".</summary>
     public static void Start(string prefsFile = null)
     {
         Engine.Reset();
@@ -58,7 +58,11 @@ public static class Host
             case "axis": Engine.SetAxis(a[1], float.Parse(a[2], inv)); Engine.Frame(); break;
             case "tilt": Engine.SetAcceleration(new Vector3(float.Parse(a[1], inv), 0, 0)); Engine.Frame(); break;
             case "touch": Engine.SetOverlap(ColliderOf(a[1], true), ColliderOf(a[2], false), a[3] != "exit"); Engine.Frame(); break;
-            case "contact": Engine.SetContact(ColliderOf(a[1], false), ColliderOf(a.Length > 3 ? a[3] : "Ground", false), a[2] == "on"); Engine.Frame(); break;
+            case "contact":
+                foreach (string part in a[1].Split('+'))
+                    Engine.SetContact(ColliderOf(part, false), ColliderOf(a.Length > 3 ? a[3] : "Ground", false), a[2] == "on");
+                Engine.Frame();
+                break;
             case "show": Engine.Log(Show(a[1])); break;
             case "inspect": Engine.Log(Inspect(a[1], a[2])); break;
             case "prefs": Engine.Log(Prefs(a.Length > 1 ? a[1] : null)); break;

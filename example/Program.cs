@@ -1,4 +1,4 @@
-// Starts the game the way the device would: the boot scene, then "Main Menu"; then runs the commands of FILE
+// Starts the game the way the device would: the boot scene, then "Main Menu" and its first frame; then runs the commands of FILE
 // (or of standard input), one a line. PlayerPrefs are kept in the file given with --prefs, between runs.
 //   dotnet run --project example -- [--prefs FILE] [COMMANDS-FILE]
 using System;
@@ -17,6 +17,7 @@ public static class Program
         }
         TextReader input = script == null ? Console.In : new StreamReader(script);
         Host.Start(prefs);
+        Engine.Frame();
         string line;
         int lineNo = 0;
         while ((line = input.ReadLine()) != null)

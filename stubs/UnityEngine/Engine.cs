@@ -139,6 +139,7 @@ namespace UnityEngine
                 PhysicsStep(Time.fixedDeltaTime);
                 inFixedStep = false;
             }
+            if (Time.timeScale == 0) PausedTriggerStays();
             RunStarts();
             CallAll("Update", false);
             RunInvokes();
@@ -461,16 +462,18 @@ namespace UnityEngine
             else if (c != null) c.touching = on;
         }
 
-        internal static bool Grounded(Rigidbody rb)
+        /// <summary>The up directions of the static surfaces the body's colliders touch (a ramp is a turned surface).</summary>
+        internal static List<Vector3> Supports(Rigidbody rb)
         {
+            var normals = new List<Vector3>();
             foreach (Contact c in contacts)
             {
                 if (c.trigger || !c.touching || !Usable(c)) continue;
                 Rigidbody ra = c.a.attachedRigidbody, rb2 = c.b.attachedRigidbody;
-                if (ra == rb && (rb2 == null || rb2.isKinematic)) return true;
-                if (rb2 == rb && (ra == null || ra.isKinematic)) return true;
+                if (ra == rb && (rb2 == null || rb2.isKinematic)) normals.Add(c.b.transform.up);
+                if (rb2 == rb && (ra == null || ra.isKinematic)) normals.Add(c.a.transform.up);
             }
-            return false;
+            return normals;
         }
 
         static bool Usable(Contact c)
@@ -511,6 +514,18 @@ namespace UnityEngine
                     SendToBoth(c.b, "OnCollision" + phase, new Collision(c.b, c.a));
                 }
             }
+        }
+
+        // Unity 4 sends OnTriggerStay once a frame, so a trigger still hears what is inside it while timeScale is 0
+        // and no physics step runs (the tutorials' message triggers rely on it).
+        static void PausedTriggerStays()
+        {
+            foreach (Contact c in contacts.ToArray())
+                if (c.trigger && c.touching && c.reported && Usable(c))
+                {
+                    SendToBoth(c.a, "OnTriggerStay", c.b);
+                    SendToBoth(c.b, "OnTriggerStay", c.a);
+                }
         }
 
         static void SendToBoth(Collider self, string message, object arg)

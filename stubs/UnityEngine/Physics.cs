@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine (UnityEngine): a plain physics. A Rigidbody integrates its forces, torques and
 // gravity at each fixed step unless kinematic; contacts are not detected but declared by the host
-// (Engine.SetContact / SetOverlap), and a body resting on a declared solid contact does not sink into it.
+// (Engine.SetContact / SetOverlap), and a body on a declared solid contact does not sink into that surface: it
+// slides along it (up a turned surface, as off a ramp).
 using System;
 
 namespace UnityEngine
@@ -136,7 +137,8 @@ namespace UnityEngine
             if ((c & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
             if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
             if (w.magnitude > maxAngularVelocity) w = w.normalized * maxAngularVelocity;
-            if (v.y < 0 && Engine.Grounded(this)) v.y = 0;
+            foreach (Vector3 n in Engine.Supports(this))
+                if (Vector3.Dot(v, n) < 0) v -= n * Vector3.Dot(v, n);
             velocity = v;
             angularVelocity = w;
             transform.position += v * dt;

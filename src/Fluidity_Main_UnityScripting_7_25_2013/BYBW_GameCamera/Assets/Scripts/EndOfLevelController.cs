@@ -40,6 +40,9 @@ public class EndOfLevelController : MonoBehaviour {
 		{
 			uiController.FadeOutButtons();
 			uiController.EndOfTutorialTweenIn();
+			GameObject.Find("Level").SendMessage("DisplayTutorialMessage", TutorialMessage.completeTutorialOne, SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Level").SendMessage("DisplayEndOfTutorial", SendMessageOptions.DontRequireReceiver);
+			PlayerPrefs.SetInt(Application.loadedLevelName.Replace("tutorial_", "Tutorial "), 1);
 		} 
 		else if(!bikeState.hasCrashed && uiController.overlayActive) 
 		{
@@ -161,6 +164,10 @@ public class EndOfLevelController : MonoBehaviour {
 	}
 	
 	public void EndOfLevel() {
+		if(CheckIfTutorial()) {
+			EndOfTutorial();
+			return;
+		}
 		//End level code if not ending by crashing
 		if(!bikeState.hasFinishedLevel && !uiController.overlayActive)
 		{
