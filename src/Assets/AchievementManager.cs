@@ -28,33 +28,16 @@ public class AchievementManager : MonoBehaviour {
 	// Three target tricks in one run unlock each of these
 	public List<TrickRunAchievement> trickRunAchievements = new List<TrickRunAchievement>();
 	
+	// Each a line of one jump: its 360s and its trick ids (of trickController.SetupTricks)
 	void SetupAchievements() {
-		Trick onefootcan =   new Trick(13, "Can-can",         "onefootcan",   false, false, 1900, 1.2f, 1.15f, 0f,   TrickType.Air);
-		Trick nofootcan =    new Trick(14, "No foot can-can", "nofootcan",    false, false, 2300, 1.5f, 0.9f, 0f,    TrickType.Air);
-		Trick table =        new Trick(15, "Table",           "table",        false, false, 2000, 1.65f, 1.55f, 0f,  TrickType.Air);
-		Trick onehandtable = new Trick(16, "One hand table",  "onehandtable", false, false, 2500, 1.7f, 1.6f, 0f,    TrickType.Air);
-		Trick oldschool =    new Trick(21, "Old School",      "oldschool",    false, false, 1900, 1.8f, 1.7f, 0f,    TrickType.Air);
-		Trick barspin =      new Trick(24, "Barspin",         "barspin",      true,  true,  2000, 1.8f, 1.4f, 1.35f, TrickType.Air);
-		Trick doublebarspin =new Trick(25, "Double Barspin",  "null",         true,  true,  1500, 0f, 0f, 0f,        TrickType.Air);
-		Trick triplebarspin =new Trick(26, "Triple Barspin",  "null",         true,  true,  1000, 0f, 0f, 0f,        TrickType.Air);
-		Trick tailwhip =     new Trick(29, "Tailwhip",        "tailwhip",     true,  true,  2100, 1.85f, 1.45f, 1.4f,TrickType.Air);
-		Trick doubletailwhip=new Trick(30, "Double Tailwhip", "null",         true,  true,  1600, 0f, 0f, 0f,        TrickType.Air);
-		
 		AddAchievement("Table Manners", "ACH_TABLE_MANNERS", "Land a table, a one hand table and a 360 table in one run.",
-			Jump(0, table), Jump(0, onehandtable), Jump(1, table));
+			GameManager.OneJump(0, 15), GameManager.OneJump(0, 16), GameManager.OneJump(1, 15));
 		AddAchievement("Spin Cycle", "ACH_SPIN_CYCLE", "Land a barspin, a double barspin and a triple barspin in one run.",
-			Jump(0, barspin), Jump(0, doublebarspin), Jump(0, triplebarspin));
+			GameManager.OneJump(0, 24), GameManager.OneJump(0, 25), GameManager.OneJump(0, 26));
 		AddAchievement("Whiplash", "ACH_WHIPLASH", "Land a tailwhip, a double tailwhip and a 360 tailwhip in one run.",
-			Jump(0, tailwhip), Jump(0, doubletailwhip), Jump(1, tailwhip));
+			GameManager.OneJump(0, 29), GameManager.OneJump(0, 30), GameManager.OneJump(1, 29));
 		AddAchievement("Old Timer", "ACH_OLD_TIMER", "Land an old school, a can-can and a no foot can-can in one run.",
-			Jump(0, oldschool), Jump(0, onefootcan), Jump(0, nofootcan));
-	}
-	
-	// A line of one jump: its 360s and its tricks in order
-	List<TrickSegment> Jump(int numSpins, params Trick[] tricks) {
-		List<TrickSegment> line = new List<TrickSegment>();
-		line.Add(new TrickSegment(0, 0, numSpins, new List<Trick>(tricks), true));
-		return line;
+			GameManager.OneJump(0, 21), GameManager.OneJump(0, 13), GameManager.OneJump(0, 14));
 	}
 	
 	void AddAchievement(string achievementName, string achievementID, string description, List<TrickSegment> trick1, List<TrickSegment> trick2, List<TrickSegment> trick3) {

@@ -103,53 +103,47 @@ public class GameManager : MonoBehaviour {
 		SetupUnlocks();
 	}
 	
+	// name, spins (360s) in the jump, then the trick ids of the jump in order (the ids of trickController.SetupTricks)
 	void SetupTargetTricks() {
-		Trick turndown =     new Trick(11, "Turndown",        "turndown",     false, false, 2100, 1.4f, 1.5f, 0f,    TrickType.Air);
-		Trick motowhip =     new Trick(12, "Kickout",         "motowhip",     false, false, 2400, 1f, 1.4f, 0f,      TrickType.Air);
-		Trick onefootcan =   new Trick(13, "Can-can",         "onefootcan",   false, false, 1900, 1.2f, 1.15f, 0f,   TrickType.Air);
-		Trick table =        new Trick(15, "Table",           "table",        false, false, 2000, 1.65f, 1.55f, 0f,  TrickType.Air);
-		Trick supermanseat = new Trick(18, "Superman",        "supermanseat", false, false, 2400, 1.2f, 1.1f, 0f,    TrickType.Air);
-		Trick cliffhanger =  new Trick(20, "Cliffhanger",     "cliffhanger",  false, false, 2400, 1.2f, 1.1f, 0f,    TrickType.Air);
-		Trick oldschool =    new Trick(21, "Old School",      "oldschool",    false, false, 1900, 1.8f, 1.7f, 0f,    TrickType.Air);
-		Trick xup =          new Trick(23, "X-up",            "xup",          false, false, 2300, 1.65f, 1.65f, 0f,  TrickType.Air);
-		Trick barspin =      new Trick(24, "Barspin",         "barspin",      true,  true,  2000, 1.8f, 1.4f, 1.35f, TrickType.Air);
-		Trick doublebarspin =new Trick(25, "Double Barspin",  "null",         true,  true,  1500, 0f, 0f, 0f,        TrickType.Air);
-		Trick triplebarspin =new Trick(26, "Triple Barspin",  "null",         true,  true,  1000, 0f, 0f, 0f,        TrickType.Air);
-		Trick tailwhip =     new Trick(29, "Tailwhip",        "tailwhip",     true,  true,  2100, 1.85f, 1.45f, 1.4f,TrickType.Air);
-		Trick doubletailwhip=new Trick(30, "Double Tailwhip", "null",         true,  true,  1600, 0f, 0f, 0f,        TrickType.Air);
-		Trick decade =       new Trick(34, "Decade",          "decade",       true,  true,  2400, 1.2f, 1.1f, 1.2f,  TrickType.Air);
-		Trick bikeflip =     new Trick(39, "Bikeflip",        "bikeflip",     true,  true,  2800, 1.1f, 1.1f, 1.1f,  TrickType.Air);
-		Trick doublebikeflip=new Trick(40, "Double Bikeflip", "null",         true,  true,  2300, 0f, 0f, 0f,        TrickType.Air);
-		
-		// name, spins (360s) in the jump, then the tricks of the jump in order
-		AddTargetTrick("Table",            0, table);
-		AddTargetTrick("Can-can",          0, onefootcan);
-		AddTargetTrick("Turndown",         0, turndown);
-		AddTargetTrick("Barspin",          0, barspin);
-		AddTargetTrick("Tailwhip",         0, tailwhip);
-		AddTargetTrick("Superman",         0, supermanseat);
+		AddTargetTrick("Table",            0, 15);
+		AddTargetTrick("Can-can",          0, 13);
+		AddTargetTrick("Turndown",         0, 11);
+		AddTargetTrick("Barspin",          0, 24);
+		AddTargetTrick("Tailwhip",         0, 29);
+		AddTargetTrick("Superman",         0, 18);
 		AddTargetTrick("360",              1);
-		AddTargetTrick("Old School",       0, oldschool);
-		AddTargetTrick("Kickout",          0, motowhip);
-		AddTargetTrick("Decade",           0, decade);
-		AddTargetTrick("Cliffhanger",      0, cliffhanger);
-		AddTargetTrick("Double Barspin",   0, doublebarspin);
-		AddTargetTrick("360 Table",        1, table);
-		AddTargetTrick("Bikeflip",         0, bikeflip);
-		AddTargetTrick("Table to Barspin", 0, table, barspin);
-		AddTargetTrick("Double Tailwhip",  0, doubletailwhip);
-		AddTargetTrick("360 Barspin",      1, barspin);
-		AddTargetTrick("Triple Barspin",   0, triplebarspin);
-		AddTargetTrick("360 X-up",         1, xup);
-		AddTargetTrick("Double Bikeflip",  0, doublebikeflip);
-		AddTargetTrick("720 Tailwhip",     2, tailwhip);
+		AddTargetTrick("Old School",       0, 21);
+		AddTargetTrick("Kickout",          0, 12);
+		AddTargetTrick("Decade",           0, 34);
+		AddTargetTrick("Cliffhanger",      0, 20);
+		AddTargetTrick("Double Barspin",   0, 25);
+		AddTargetTrick("360 Table",        1, 15);
+		AddTargetTrick("Bikeflip",         0, 39);
+		AddTargetTrick("Table to Barspin", 0, 15, 24);
+		AddTargetTrick("Double Tailwhip",  0, 30);
+		AddTargetTrick("360 Barspin",      1, 24);
+		AddTargetTrick("Triple Barspin",   0, 26);
+		AddTargetTrick("360 X-up",         1, 23);
+		AddTargetTrick("Double Bikeflip",  0, 40);
+		AddTargetTrick("720 Tailwhip",     2, 29);
 	}
 	
-	void AddTargetTrick(string trickName, int numSpins, params Trick[] tricks) {
-		List<TrickSegment> target = new List<TrickSegment>();
-		target.Add(new TrickSegment(0, 0, numSpins, new List<Trick>(tricks), true));
+	void AddTargetTrick(string trickName, int numSpins, params int[] trickIds) {
 		targetNames.Add(trickName);
-		targetTricks.Add(target);
+		targetTricks.Add(OneJump(numSpins, trickIds));
+	}
+	
+	// A line of one jump, as a line is compared with a target: its 360s and the ids of its tricks in order
+	public static List<TrickSegment> OneJump(int numSpins, params int[] trickIds) {
+		List<Trick> tricks = new List<Trick>();
+		foreach (int id in trickIds) {
+			Trick trick = new Trick();
+			trick.id = id;
+			tricks.Add(trick);
+		}
+		List<TrickSegment> line = new List<TrickSegment>();
+		line.Add(new TrickSegment(0, 0, numSpins, tricks, true));
+		return line;
 	}
 	
 	void SetupLevels() {
