@@ -48,7 +48,7 @@ public static class Host
             case "wait": Engine.Seconds(float.Parse(a[1], inv)); break;
             case "frames": Engine.Frames(int.Parse(a[1], inv)); break;
             case "click": Click(a[1]); break;
-            case "press": Button(a[1]).Press(); Engine.Frame(); break;
+            case "press": if (!Button(a[1]).Press()) Engine.Log("(\"" + a[1] + "\" does not take touches now)"); Engine.Frame(); break;
             case "release": Button(a[1]).Release(); Engine.Frame(); break;
             case "tap": Button(a[1]).Press(); Engine.Frame(); Button(a[1]).Release(); Engine.Frame(); break;
             case "stick": Stick(a); Engine.Frame(); break;

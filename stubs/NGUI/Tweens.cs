@@ -37,12 +37,6 @@ public abstract class UITweener : MonoBehaviour
     private float mLastRealtime;
     private bool mRealtimeValid;
 
-    // Where the tween is, 0 = from, 1 = to (before easing).
-    public float tweenFactor
-    {
-        get { return mFactor; }
-    }
-
     public void PlayForward()
     {
         Play(true);

@@ -20,28 +20,20 @@ public enum GPGLeaderboardTimeScope
     GPGLeaderboardTimeScopeAllTime = 3,
 }
 
-// A plain sign-in, achievement and leaderboard service: keeps the signed-in state, the achievements and the
-// best scores, and prints each call in one line ("PlayGameServices: ...").
+// A plain sign-in, achievement and leaderboard service: keeps the signed-in state and the achievements' steps,
+// and prints each call in one line ("PlayGameServices: ...").
 public static class PlayGameServices
 {
     private static bool signedIn;
 
-    // Every line printed, in order (for tests).
-    public static readonly List<string> calls = new List<string>();
-    public static readonly HashSet<string> unlockedAchievements = new HashSet<string>();
     // Achievement id -> steps reported in total.
-    public static readonly Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
-    // Leaderboard id -> best score submitted.
-    public static readonly Dictionary<string, long> bestScores = new Dictionary<string, long>();
+    private static readonly Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
 
     // Host side: signed out, nothing recorded.
     public static void Reset()
     {
         signedIn = false;
-        calls.Clear();
-        unlockedAchievements.Clear();
         achievementSteps.Clear();
-        bestScores.Clear();
     }
 
     public static void authenticate()
@@ -88,17 +80,11 @@ public static class PlayGameServices
 
     public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
     {
-        unlockedAchievements.Add(achievementId);
         Print("unlockAchievement " + achievementId);
     }
 
     public static void submitScore(string leaderboardId, long score)
     {
-        long best;
-        if (!bestScores.TryGetValue(leaderboardId, out best) || score > best)
-        {
-            bestScores[leaderboardId] = score;
-        }
         Print("submitScore " + leaderboardId + " " + score);
     }
 
@@ -119,9 +105,7 @@ public static class PlayGameServices
 
     private static void Print(string what)
     {
-        string line = "PlayGameServices: " + what;
-        calls.Add(line);
-        Debug.Log(line);
+        Debug.Log("PlayGameServices: " + what);
     }
 }
 

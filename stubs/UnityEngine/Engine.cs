@@ -51,8 +51,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
         /// <summary>Loads a scene at once (the host's first scene); scripts use Application.LoadLevel.</summary>
         public static void LoadLevelNow(string name) { pendingLevel = null; DoLoad(name); }
 
@@ -91,11 +89,6 @@ namespace UnityEngine
 
         /// <summary>Collider <paramref name="other"/> inside trigger <paramref name="trigger"/>: OnTriggerEnter, Stay, Exit.</summary>
         public static void SetOverlap(Collider trigger, Collider other, bool inside) { SetPair(trigger, other, true, inside); }
-
-        public static bool IsTouching(Collider a, Collider b)
-        {
-            return contacts.Any(c => c.touching && ((c.a == a && c.b == b) || (c.a == b && c.b == a)));
-        }
 
         public static void SetKey(string name, bool down) { Input.Set(name, down); }
         public static void SetKey(KeyCode key, bool down) { Input.Set(Input.KeyName(key), down); }
