@@ -128,19 +128,19 @@ namespace UnityEngine
             {
                 Time.fixedTimeExact += Time.fixedDeltaTime;
                 inFixedStep = true;
-                CallAll("FixedUpdate", false);
+                CallAll("FixedUpdate");
                 PhysicsStep(Time.fixedDeltaTime);
                 inFixedStep = false;
             }
             if (Time.timeScale == 0) PausedTriggerStays();
             RunStarts();
-            CallAll("Update", false);
+            CallAll("Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (Animation a in SceneObjects().SelectMany(o => o.GetComponents<Animation>()).ToArray())
                 if (a.enabled && a.gameObject.activeInHierarchy) a.Advance(Time.deltaTime);
-            CallAll("LateUpdate", false);
-            CallAll("OnGUI", false);
+            CallAll("LateUpdate");
+            CallAll("OnGUI");
             RunCoroutines(true);
             RunDestroys();
             if (pendingLevel != null)
@@ -161,10 +161,10 @@ namespace UnityEngine
             }
         }
 
-        static void CallAll(string message, bool includeUnstarted)
+        static void CallAll(string message)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.destroyed && (mb.started || includeUnstarted) && mb.enabled && mb.gameObject.activeInHierarchy)
+                if (!mb.destroyed && mb.started && mb.enabled && mb.gameObject.activeInHierarchy)
                     Call(mb, message);
         }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum Space { World = 0, Self = 1 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -239,16 +238,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool found = false;
-            foreach (Transform t in GetComponentsInChildren<Transform>())
-                found |= Engine.Deliver(t.gameObject, methodName, value, value != null);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
     }
 
     public class Component : Object
@@ -279,7 +268,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { attachedTo.SendMessage(methodName, value, options); }
         public void SendMessageUpwards(string methodName) { attachedTo.SendMessageUpwards(methodName); }
         public void SendMessageUpwards(string methodName, SendMessageOptions options) { attachedTo.SendMessageUpwards(methodName, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { attachedTo.BroadcastMessage(methodName, options); }
     }
 
     public class Behaviour : Component
@@ -343,8 +331,6 @@ namespace UnityEngine
     {
         public WaitForEndOfFrame() { }
     }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
