@@ -133,4 +133,21 @@ public class PauseTests : World
         Assert.Equal(scene, Application.loadedLevelName);
         NoErrors();
     }
+
+    [Fact]
+    public void TheLevelCardReplaysTheLevelUnpaused_LevelsStillLeadsToTheLevelSelect()
+    {
+        Play(2);
+        Run("tap \"Pause button\"", "wait 0.5", "click \"Middle Text\"", "wait 1");
+        Assert.Equal("1_2", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(GameManager.Instance.isPaused);
+        RideOff();
+        Assert.True(Host.Object("2. Player").transform.position.x - Find<bikeState>("2. Player").startPosition.x > 1f);
+        Run("tap \"Pause button\"");
+        Assert.True(GameManager.Instance.isPaused);
+        Run("click levelSelectButton", "frames 3");
+        Assert.Equal("New Level Select", Application.loadedLevelName);
+        NoErrors();
+    }
 }

@@ -614,7 +614,8 @@ public class InGameMenuController : MonoBehaviour {
 	}
 
 	void OnClick () {
-		GameManager.Instance.PreviousScene = Application.loadedLevelName;
+		Time.timeScale = 1;
+		GameManager.Instance.isPaused = false;
 
 		GameManager.Instance.levelToLoad = levelNumber;
 		Application.LoadLevel("Loading Scene");
