@@ -28,10 +28,13 @@ public static class Host
         foreach (string name in SceneLoader.Names())
         {
             string scene = name;
-            if (scene != "level") Engine.RegisterScene(scene, () => SceneLoader.Build(scene));
+            if (!scene.StartsWith("level")) Engine.RegisterScene(scene, () => SceneLoader.Build(scene));
         }
         foreach (LevelChallenge level in GameManager.Instance.challengeDictionary.Values)
-            Engine.RegisterScene(level.levelFileName, () => SceneLoader.Build("level"));
+        {
+            string world = "level " + level.levelWorld;   // the level, with its world's sky
+            Engine.RegisterScene(level.levelFileName, () => SceneLoader.Build(world));
+        }
         Engine.LoadLevelNow("Boot");
         Engine.Frame();
     }
@@ -44,7 +47,7 @@ public static class Host
         Engine.Log("> " + line.Trim());
         switch (a[0])
         {
-            case "load": Application.LoadLevel(a[1]); Engine.Frame(); break;
+            case "load": Application.LoadLevel(a[1]); Engine.Frames(2); break;   // the load, then the scene's first frame
             case "wait": Engine.Seconds(float.Parse(a[1], inv)); break;
             case "frames": Engine.Frames(int.Parse(a[1], inv)); break;
             case "click": Click(a[1]); break;
@@ -121,7 +124,7 @@ public static class Host
     }
 
     static readonly string[] shown = { "enabled", "isEnabled", "text", "color", "defaultColor", "spriteName", "alpha", "value",
-        "mainTexture", "material", "isPlaying", "volume", "Emit", "Pressed", "target", "isTrigger" };
+        "mainTexture", "material", "sharedMesh", "isPlaying", "volume", "Emit", "Pressed", "target", "isTrigger" };
 
     /// <summary>The object's state: active, position, and the main state of each component.</summary>
     public static string Show(string name)

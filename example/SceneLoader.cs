@@ -5,7 +5,8 @@
 //   Name | Comp Comp(field=value, ...) layer=9 active=false pos=(x,y,z) scale=(x,y,z) rot=(x,y,z)
 //       Child | ...                   indented lines are children of the line above
 //   prefab Name | ...                 the object and its children become a prefab asset (Instantiate copies it)
-//   +Name | Comp(...) key=value       adds components or sets attributes on an object built earlier
+//   +Name | Comp(...) key=value       adds components (or sets the fields of one it has) or sets attributes on an
+//                                     object built earlier
 //
 // Components are added in the order written, which is the order their Awake, Start and Update run in.
 // Values: numbers, true/false, "text" or bare text, (x,y,z) vectors and (r,g,b,a) colours, enum names,
@@ -101,7 +102,7 @@ public static class SceneLoader
                 Type type;
                 if (!componentTypes.TryGetValue(typeName, out type))
                     throw new FormatException(scene + ":" + lineNo + ": unknown component " + typeName);
-                Component c = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+                Component c = type == typeof(Transform) ? go.transform : existing && go.GetComponent(type) != null ? go.GetComponent(type) : go.AddComponent(type);
                 if (paren > 0)
                     foreach (string arg in Split(token.Substring(paren + 1, token.Length - paren - 2), ','))
                     {

@@ -21,13 +21,20 @@ public class MainMenuTests : World
     [Fact]
     public void Start_LowersTheResolution_SkipsSignInWhenAutoLoginIsOff_AndTweensTheLogoAndButtonsIn()
     {
+        string saved = System.IO.Path.GetTempFileName();   // the device's saved prefs, read as the app starts
+        Engine.PrefsFile = saved;
         PlayerPrefs.SetInt("graphicsQuality", 1);
         PlayerPrefs.SetInt("autoLogin", 0);
-        Engine.Frame();
+        PlayerPrefs.Save();
+        log.Clear();
+        Host.Start(saved);   // the boot frame, before the menu's first
+        System.IO.File.Delete(saved);
         Assert.Equal(1280, GameManager.Instance.actualScreenWidth);
         Assert.Equal(720, GameManager.Instance.actualScreenHeight);
         Assert.Equal(768, Screen.width);
         Assert.Equal(432, Screen.height);
+        Engine.Frame();
+        Assert.Equal(768, Screen.width);
         Assert.DoesNotContain("PlayGameServices: authenticate (signed in)", log);
         Assert.True(Host.Object("Logo").transform.localScale.x < 0.01f);
 
