@@ -102,7 +102,8 @@ public static class SceneLoader
                 Type type;
                 if (!componentTypes.TryGetValue(typeName, out type))
                     throw new FormatException(scene + ":" + lineNo + ": unknown component " + typeName);
-                Component c = type == typeof(Transform) ? go.transform : existing && go.GetComponent(type) != null ? go.GetComponent(type) : go.AddComponent(type);
+                Component c = type == typeof(Transform) ? go.transform : existing ? go.GetComponent(type) : null;
+                if (c == null) c = go.AddComponent(type);
                 if (paren > 0)
                     foreach (string arg in Split(token.Substring(paren + 1, token.Length - paren - 2), ','))
                     {
