@@ -10,6 +10,7 @@ public class slowMoTrigger : MonoBehaviour {
 	
     void OnTriggerEnter(Collider other)
     {
+       StopCoroutine("SpeedUpTime");
        StopCoroutine("SlowDownTime");
        StartCoroutine("SlowDownTime");
 

@@ -193,6 +193,7 @@ public class ChallengeTests : World
         Assert.Contains("Achievement: Old Timer", log);
         Assert.Contains("PlayGameServices: unlockAchievement ACH_OLD_TIMER", log);
         Assert.Equal(2, Pref("numRunsCompleted"));
+        Assert.Contains("PlayGameServices: incrementAchievement ACH_LEGS by 1 (total 2)", log);   // one step a run
         Assert.Equal(1, Pref("levelsCompletedWithoutCrashing"));
         NoErrors();
     }

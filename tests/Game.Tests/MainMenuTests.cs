@@ -19,12 +19,13 @@ public class MainMenuTests : World
     static bool Fading { get { return GameManager.Instance.menuMusicIsFading; } }
 
     [Fact]
-    public void Start_LowersTheResolution_SkipsSignInWhenAutoLoginIsOff_AndTweensTheLogoAndButtonsIn()
+    public void Start_LowersTheResolution_SkipsSignInWhenAutoLoginIsOff_AndTweensTheLogoAndButtonsIn_AtTheChosenButtonSize()
     {
         string saved = System.IO.Path.GetTempFileName();   // the device's saved prefs, read as the app starts
         Engine.PrefsFile = saved;
         PlayerPrefs.SetInt("graphicsQuality", 1);
         PlayerPrefs.SetInt("autoLogin", 0);
+        PlayerPrefs.SetInt("buttonSize", 2);   // medium
         PlayerPrefs.Save();
         log.Clear();
         Host.Start(saved);   // the boot frame, before the menu's first
@@ -41,6 +42,7 @@ public class MainMenuTests : World
         Engine.Seconds(1);
         Assert.Equal(Vector3.one, Host.Object("Logo").transform.localScale);
         Assert.Equal(Host.Object("Menu Buttons In").transform.position, Host.Object("Menu Buttons").transform.position);
+        Assert.Equal(new Vector3(0.75f, 0.75f, 0.75f), Host.Object("Buttons").transform.localScale);
         Assert.True(Find<TweenTransform>("Logo").enabled);
         NoErrors();
     }

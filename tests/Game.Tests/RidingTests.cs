@@ -130,6 +130,42 @@ public class RidingTests : World
         Assert.Equal("Wheel", Find<SphereCollider>("bike_mdl:FrontWheelControl").material.name);
         Assert.True((camera.position - cameraStart).magnitude < 0.01f && (sign.position - signStart).magnitude < 0.05f);
         Assert.Equal("0", Find<UILabel>("levelScore").text);
+
+        Run("touch Head Rock exit", "wait 0.5", "press \"Pump button\"", "wait 1.2", "release \"Pump button\"", "touch Head Rock enter", "frames 2");
+        Assert.Equal(2, PlayerPrefs.GetInt("numOfSlams"));
+        Assert.Contains("PlayGameServices: incrementAchievement " + AchievementManager.BAD_LUCK_ACH_ID + " by 1 (total 2)", log);   // one step a slam
+        NoErrors();
+    }
+
+    // Started with a tap of pump, the bike rolls on until it is slower than 5 (after about 7.7 s); 2.5 s later it
+    // crashes as too slow, unless it has crashed or finished by then.
+    [Theory]
+    [InlineData(null, 1)]
+    [InlineData("Head Rock", 1)]
+    [InlineData("Finish Frame", 0)]
+    public void TooSlowOnTheGroundCrashes_NotAfterAnotherCrashOrTheFinish(string touch, int slams)
+    {
+        Open("1_1");
+        Run("contact " + Both + " on", "press \"Pump button\"", "frames 3", "release \"Pump button\"", "wait 9");
+        if (touch != null) Run("touch " + touch + " enter");
+        Run("wait 3");
+        Assert.Equal(slams, PlayerPrefs.GetInt("numOfSlams"));
+        Assert.Equal(touch == null, Find<UILabel>("2. Top Text").text == "Too slow!");
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheSlowMoZoneHalvesTimeUntilLeft_EnteringAgainAsTimeSpeedsUpSlowsItAgain()
+    {
+        RideOff();
+        Run("touch \"Slow Mo Zone\" Frame enter", "wait 1.5");
+        Assert.Equal(0.5f, Time.timeScale);
+        Run("touch \"Slow Mo Zone\" Frame exit", "wait 0.2");
+        Assert.InRange(Time.timeScale, 0.51f, 0.99f);
+        Run("touch \"Slow Mo Zone\" Frame enter", "wait 3");
+        Assert.Equal(0.5f, Time.timeScale);
+        Run("touch \"Slow Mo Zone\" Frame exit", "wait 2");
+        Assert.Equal(1f, Time.timeScale);
         NoErrors();
     }
 

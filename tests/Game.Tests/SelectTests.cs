@@ -52,11 +52,14 @@ public class SelectTests : World
 
         Host.Click("Wrapper#2");
         Assert.Equal("New Level Select", Application.loadedLevelName);
-        // the first change of level refills card 1 and slides it back in (levelListController.UpdateLevelDetails)
-        Assert.Equal("Woods 2", Text("Level Details 1/2. Level Title"));
-        Assert.Equal("HIGH SCORE: 4321", Text("Level Details 1/1. High Score"));
-        Assert.Equal("score 10000 points", Text("Level Details 1/6. Challenge2"));
-        Assert.Equal("Do a tailwhip", Text("Level Details 1/8. Challenge4"));
+        // a change of level fills the hidden card and slides it in as the shown one leaves (levelListController.UpdateLevelDetails)
+        Assert.Equal("Woods 2", Text("Level Details 2/2. Level Title"));
+        Assert.Equal("HIGH SCORE: 4321", Text("Level Details 2/1. High Score"));
+        Assert.Equal("score 10000 points", Text("Level Details 2/6. Challenge2"));
+        Assert.Equal("Do a tailwhip", Text("Level Details 2/8. Challenge4"));
+        Engine.Seconds(0.5f);
+        Assert.Equal(Host.Object("Details Middle").transform.position, Host.Object("Level Details 2").transform.position);
+        Assert.Equal("Woods 1", Text("Level Details 1/2. Level Title"));
 
         Host.Click("Wrapper#2");
         Assert.Equal("Loading Scene", Application.loadedLevelName);
@@ -66,6 +69,24 @@ public class SelectTests : World
         Assert.Equal("1_2", GameManager.Instance.levelIdentifier);
         Assert.Equal("1_2", GameManager.Instance.lastPlayedLevel);
         Assert.Same(GameManager.Instance.ReturnChallengesForLevel("1_2"), GameManager.Instance.currentLevelChallenges);
+    }
+
+    [Fact]
+    public void LevelSelect_ShowsTheLastPlayedLevelOnlyInItsOwnWorld()
+    {
+        PlayerPrefs.SetInt("unlockWorld2", 1);
+        OpenWorld("World 1");
+        Host.Click("Wrapper#3");
+        Host.Click("Wrapper#3");
+        Engine.Seconds(1);
+        Assert.Equal("1_3", Application.loadedLevelName);
+
+        OpenWorld("World 2");
+        Assert.Equal("Canyon 1", Text("Level Details 1/2. Level Title"));
+        Assert.Equal("2_1", Find<levelListController>("Levels").currentlySelectedLevel);
+        OpenWorld("World 1");
+        Assert.Equal("Woods 3", Text("Level Details 1/2. Level Title"));
+        NoErrors();
     }
 
     [Fact]

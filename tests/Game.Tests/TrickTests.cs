@@ -135,6 +135,16 @@ public class TrickTests : World
     }
 
     [Fact]
+    public void AManualHeldStandingStill_IsNotScoredForItsTime()
+    {
+        Open("1_1");
+        Run("contact \"bike_mdl:RearWheelControl\" on", "wait 1");
+        Assert.Equal(" manual", Text("trickList1"));
+        Assert.Equal(150, Score());   // a tenth of the manual's 1500 at its start, nothing for the second held
+        NoErrors();
+    }
+
+    [Fact]
     public void TheHudTrimsALongLineToItsLastTwoLines_ShowsTheMultiplier_AndClearsTheScoreASecondAfterLanding()
     {
         RideOff();

@@ -51,5 +51,6 @@ public class WorldSelectController : MonoBehaviour {
 			yield return null;
 			increment += 0.02f;
 		}
+		progressSlider.value = target;
 	}
 }

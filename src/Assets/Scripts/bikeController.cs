@@ -113,7 +113,7 @@ public class bikeController : MonoBehaviour {
 			crashTimerStarted = true;
 		}
 
-		if ( !bikeState.hasFinishedLevel && !GameManager.Instance.isPaused && !bikeState.hasCrashed && crashTimerStarted && bikeState.velocity.sqrMagnitude >= 25 ) {
+		if ( crashTimerStarted && ( bikeState.hasFinishedLevel || bikeState.hasCrashed || !GameManager.Instance.isPaused && bikeState.velocity.sqrMagnitude >= 25 ) ) {
 			StopCoroutine("crashTimer");
 			crashTimerStarted = false;
 		}
@@ -150,7 +150,7 @@ public class bikeController : MonoBehaviour {
         numOfSlams++;
         PlayerPrefs.SetInt("numOfSlams", numOfSlams);
         if ( numOfSlams <= 666 ) {
-            PlayGameServices.incrementAchievement(AchievementManager.BAD_LUCK_ACH_ID, numOfSlams);
+            PlayGameServices.incrementAchievement(AchievementManager.BAD_LUCK_ACH_ID, 1);
         }
 
         if ( PlayerPrefs.GetInt("catfish_challenge_completed") != 1 ) {
@@ -486,9 +486,9 @@ public class bikeController : MonoBehaviour {
 		if ( bikeState.fwInAir && bikeState.bwInAir && bikeState.fpInAir && bikeState.bpInAir ) {
 			if ( ( inputManager.swipeRight || Input.GetKey("2") || inputManager.shouldRacer ) && !bikeState.hasBoosted ) {
 
-					rigidbody.AddForce(transform.right * bikeState.velocity.x * 13 * racerGlitchMultiplierUp );
-					rigidbody.AddForce(Vector3.right * bikeState.velocity.x * 4 * racerGlitchMultiplierUp );
-					rigidbody.AddForce(-Vector3.up * bikeState.velocity.y * 15 * racerGlitchMultiplierAcross );
+					rigidbody.AddForce(transform.right * bikeState.velocity.x * 13 * racerGlitchMultiplierAcross );
+					rigidbody.AddForce(Vector3.right * bikeState.velocity.x * 4 * racerGlitchMultiplierAcross );
+					rigidbody.AddForce(-Vector3.up * bikeState.velocity.y * 15 * racerGlitchMultiplierUp );
 					bikeState.hasBoosted = true;
 					uiController.BoostRacerTweenIn("RACER!");
 					rotateMultiplier = 0;

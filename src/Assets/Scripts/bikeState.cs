@@ -86,6 +86,7 @@ public class bikeState : MonoBehaviour {
 		manualTime = ( manual || noseManual ) ? manualTime + Time.fixedDeltaTime : 0;
 		isManualling = manual && manualTime >= manualDelay;
 		isNoseManualling = noseManual && manualTime >= manualDelay;
+		manualPaused = ( isManualling || isNoseManualling ) && velocity.sqrMagnitude < 1;
 		if ( wasManualling && !isManualling && !isNoseManualling ) {
 			trickController.ScoreManual();
 		}

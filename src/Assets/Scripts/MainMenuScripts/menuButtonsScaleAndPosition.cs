@@ -22,7 +22,7 @@ public class menuButtonsScaleAndPosition : MonoBehaviour {
 		}
 		else
 		{
-			gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+			gameObject.transform.localScale = new Vector3(scale, scale, scale);
 		}
 	}
 	

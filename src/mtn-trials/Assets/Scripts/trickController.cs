@@ -277,7 +277,7 @@ public class trickController : MonoBehaviour {
                            
             scoreController.ReplaceLoopableTrick(GetLoopedTrick(this.currentTrick));
             if(shouldReportTricksForTutorials){
-                 LevelGO.SendMessage("ReportTrick", GetLoopedTrick(t).id, SendMessageOptions.DontRequireReceiver);
+                 LevelGO.SendMessage("ReportTrick", GetLoopedTrick(this.currentTrick).id, SendMessageOptions.DontRequireReceiver);
                 }
             AnimationState animState = bike.animation.CrossFadeQueued(this.currentTrick.animName + "_middle", 0.00001f, QueueMode.PlayNow);
             animState.speed = this.currentTrick.middleAnimSpeed;
@@ -745,6 +745,6 @@ public class trickController : MonoBehaviour {
     }
 
     public bool trickModifierActive() {
-        return trickModifier;
+        return inputManager.trickModifier;
     }
 }

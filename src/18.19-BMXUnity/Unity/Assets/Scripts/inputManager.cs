@@ -18,6 +18,7 @@ public class inputManager : MonoBehaviour {
     public bool                           pumpHeldForTime { get; set; }
     private bool                          pumpHeldForTimeActive;
     private bool                          pumpTapTimerActive;
+    private bool                          joystickTapTimerActive;
     private bool                          boostTimerActive;
     private bool                          racerTimerActive;
     public  bool                          shouldBoost { get; set; }
@@ -326,6 +327,7 @@ public class inputManager : MonoBehaviour {
 
         pumpDoubleTap     = false;
         pumpTapTimerActive = false;
+        joystickTapTimerActive = false;
 
         pumpHeldForTime      = false;
         shouldBoost          = false;
@@ -365,9 +367,9 @@ public class inputManager : MonoBehaviour {
 
     IEnumerator DoubleTapTimer()
     {
-        pumpTapTimerActive = true;
+        joystickTapTimerActive = true;
         yield return new WaitForSeconds(.4f);
-        pumpTapTimerActive = false;
+        joystickTapTimerActive = false;
         joystickDoubleTapForCrashes = false;
 
     }
@@ -375,7 +377,7 @@ public class inputManager : MonoBehaviour {
     {
 
         
-        if(joystick.TapCount == 2 && !pumpTapTimerActive )
+        if(joystick.TapCount == 2 && !joystickTapTimerActive )
         {
             joystickDoubleTapForCrashes = true;
             StartCoroutine("DoubleTapTimer");
@@ -782,7 +784,7 @@ public class inputManager : MonoBehaviour {
         helpButton.ForceRelease();
         stopRecordingButton.ForceRelease();
 
-    
+        StopCoroutine("EnableButtonCollidersWithSmallDelay");
         StartCoroutine("DisableButtonsWithDelay");
 
         if(InGameUIPanel.GetComponent<UIPanel>().alpha != 0)
@@ -1094,7 +1096,7 @@ public class inputManager : MonoBehaviour {
         }
 
         
-        if (leanCtrl > .45f && !racerTimerActive && leanCtrlHasBeenMellow  && boostRacerUnlocked)
+        if (leanCtrl > .45f && !racerTimerActive && !boostTimerActive && leanCtrlHasBeenMellow  && boostRacerUnlocked)
         {
             StartCoroutine("BoostAndRacerTimer", 2);
             leanCtrlHasBeenMellow = false;
@@ -1112,7 +1114,7 @@ public class inputManager : MonoBehaviour {
         
 
 
-        else if (leanCtrl < -.4f && !boostTimerActive  && leanCtrlHasBeenMellow && boostRacerUnlocked)
+        else if (leanCtrl < -.4f && !boostTimerActive && !racerTimerActive && leanCtrlHasBeenMellow && boostRacerUnlocked)
         {
             StartCoroutine("BoostAndRacerTimer", 1);
             leanCtrlHasBeenMellow = false;
@@ -1180,7 +1182,7 @@ public class inputManager : MonoBehaviour {
             }
         }
                
-        if(Input.GetKey(KeyCode.W))
+        if(Input.GetKeyDown(KeyCode.W))
         {
             return true;
         }

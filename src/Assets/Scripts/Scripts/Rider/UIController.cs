@@ -155,7 +155,7 @@ public class UIController : MonoBehaviour
 
 	private string unlockHeader;
 
-	private string unlockDetails;
+	private string unlockDetails = string.Empty;
 
 	private string finalText = string.Empty;
 
@@ -1041,7 +1041,7 @@ public class UIController : MonoBehaviour
 		}
 		if (!GameManager.Instance.spinUnlocked)
 		{
-			spin_button.collider.enabled = true;
+			spin_button.collider.enabled = false;
 			spinButtonSprite.alpha = 0f;
 		}
 	}

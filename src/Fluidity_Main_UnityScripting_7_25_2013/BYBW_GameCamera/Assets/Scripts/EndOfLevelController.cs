@@ -68,8 +68,8 @@ public class EndOfLevelController : MonoBehaviour {
 		numRunsCompleted += 1;
 		PlayerPrefs.SetInt("numRunsCompleted", numRunsCompleted);
 		
-		PlayGameServices.incrementAchievement(AchievementManager.LEGS_ACH_ID, numRunsCompleted);
-		PlayGameServices.incrementAchievement(AchievementManager.WHEELS_ACH_ID, numRunsCompleted);
+		PlayGameServices.incrementAchievement(AchievementManager.LEGS_ACH_ID, 1);
+		PlayGameServices.incrementAchievement(AchievementManager.WHEELS_ACH_ID, 1);
 		
 		//Catfish achievement progress
 		if(PlayerPrefs.GetInt(Application.loadedLevelName + "_finished_without_crashing") != 1 

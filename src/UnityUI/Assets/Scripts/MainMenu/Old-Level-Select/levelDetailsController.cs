@@ -133,6 +133,7 @@ public class levelDetailsController : MonoBehaviour
 			max++;
 		}
 		
+		StopCoroutine("AnimateSlider");
 		if(max==0)
 		{
 			progressSlider.value = 0f;

@@ -23,7 +23,7 @@ public class levelListController : MonoBehaviour {
 	Transform detailsOut;
 	
 	//1=controller 1, 2=controller 2
-	int detailDisplayNo = 1;
+	int detailDisplayNo = 2;
 	
 	TapToPlayController tooltip;
 	
@@ -57,7 +57,7 @@ public class levelListController : MonoBehaviour {
 	public void UpdateDetails()
 	{
 		
-		if(GameManager.Instance.lastPlayedLevel!=string.Empty)
+		if(GameManager.Instance.lastPlayedLevel!=string.Empty && challengeList.Contains(GameManager.Instance.levelIdentifier))
 		{
 			currentlySelectedLevel = GameManager.Instance.levelIdentifier;
 			levelDetailsController1.UpdateDisplayedLevel(GameManager.Instance.levelIdentifier);
