@@ -55,7 +55,7 @@ public static class Host
             case "release": Button(a[1]).Release(); Engine.Frame(); break;
             case "tap": Button(a[1]).Press(); Engine.Frame(); Button(a[1]).Release(); Engine.Frame(); break;
             case "stick": Stick(a); Engine.Frame(); break;
-            case "swipe": Object(a[1]).GetComponent<SpringPanel>().target = new Vector3(float.Parse(a[2], inv), 0, 0); Engine.Frame(); break; // a drag that NGUI springs to x
+            case "swipe": (Object(a[1]).GetComponent<SpringPanel>() ?? throw new ArgumentException("\"" + a[1] + "\" has no spring panel")).target = new Vector3(float.Parse(a[2], inv), 0, 0); Engine.Frame(); break; // a drag that NGUI springs to x
             case "moregames": MoreGamesButton.IsMoreGamesOpen = a[1] == "open"; MoreGamesButton.MoreGamesJustClosed = a[1] == "closed"; Engine.Frame(); break; // the cross-promotion overlay: open, closed
             case "key": Engine.SetKey(a[1], a[2] == "down"); Engine.Frame(); break;
             case "axis": Engine.SetAxis(a[1], float.Parse(a[2], inv)); Engine.Frame(); break;
