@@ -235,14 +235,12 @@ public static class SceneLoader
             FieldInfo f = t.GetField(member, flags);
             if (f != null)
             {
-                if (f.FieldType.IsArray && f.GetValue(c) != null && !value.StartsWith("["))
+                if (f.GetValue(c) is IList list && !value.StartsWith("["))
                 {
-                    // an array can't grow: a copy with the value added
-                    var items = new ArrayList((Array)f.GetValue(c)) { Value(f.FieldType.GetElementType(), value, built, assets) };
-                    f.SetValue(c, items.ToArray(f.FieldType.GetElementType()));
+                    Type item = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                    if (list.IsFixedSize) f.SetValue(c, new ArrayList(list) { Value(item, value, built, assets) }.ToArray(item));   // an array can't grow: a copy with the value added
+                    else list.Add(Value(item, value, built, assets));
                 }
-                else if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(c) != null && !value.StartsWith("["))
-                    ((IList)f.GetValue(c)).Add(Value(f.FieldType.GetGenericArguments()[0], value, built, assets));
                 else f.SetValue(c, Value(f.FieldType, value, built, assets));
                 return;
             }
