@@ -11,12 +11,12 @@ public class TrickSegment {
 	
 	public bool isPopulated;
 
-	public TrickSegment (int p0, int p1, int p2, List<Trick> p3, bool p4) {
-		numFrontflips = p0;
-		numBackflips = p1;
-		numSpins = p2;
-		tricks = p3;
-		isPopulated = p4;
+	public TrickSegment (int numFrontflips, int numBackflips, int numSpins, List<Trick> tricks, bool isPopulated) {
+		this.numFrontflips = numFrontflips;
+		this.numBackflips = numBackflips;
+		this.numSpins = numSpins;
+		this.tricks = tricks;
+		this.isPopulated = isPopulated;
 	}
 	
 	public TrickSegment () {

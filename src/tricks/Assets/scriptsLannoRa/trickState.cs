@@ -16,18 +16,18 @@ public class Trick
     public float middleAnimSpeed;
     public TrickType trickType;
     
-    public Trick(int p0, string p1, string p2, bool p3, bool p4, int p5, float p6, float p7, float p8, TrickType p9)
+    public Trick(int id, string trickName, string animName, bool isRepeatable, bool isLoopable, int trickScore, float animSpeed, float endAnimSpeed, float middleAnimSpeed, TrickType trickType)
     {
-        this.id = p0;
-        this.trickName = p1;
-        this.animName = p2;
-        this.isRepeatable = p3;
-        this.isLoopable = p4;
-        this.trickScore = p5;
-        this.animSpeed = p6;
-        this.endAnimSpeed = p7;
-        this.middleAnimSpeed = p8;
-        this.trickType = p9;
+        this.id = id;
+        this.trickName = trickName;
+        this.animName = animName;
+        this.isRepeatable = isRepeatable;
+        this.isLoopable = isLoopable;
+        this.trickScore = trickScore;
+        this.animSpeed = animSpeed;
+        this.endAnimSpeed = endAnimSpeed;
+        this.middleAnimSpeed = middleAnimSpeed;
+        this.trickType = trickType;
     }
 
     public Trick()
