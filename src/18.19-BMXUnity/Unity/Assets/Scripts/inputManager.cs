@@ -1075,9 +1075,7 @@ public class inputManager : MonoBehaviour {
        
         if(Input.acceleration.x != 0)
         {
-            float absoluteLeanCtrl = Input.acceleration.x;
-
-            leanCtrl = absoluteLeanCtrl;
+            leanCtrl = Input.acceleration.x;
         }
         
 		else//Use the A/D or left right keys

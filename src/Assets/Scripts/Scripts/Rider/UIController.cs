@@ -925,9 +925,9 @@ public class UIController : MonoBehaviour
 		StartCoroutine("DisablePauseMenuPanelWithDelay", 0.2f);
 	}
 
-	private IEnumerator DisablePauseMenuPanelWithDelay(float t)
+	private IEnumerator DisablePauseMenuPanelWithDelay(float delay)
 	{
-		yield return new WaitForSeconds(t);
+		yield return new WaitForSeconds(delay);
 		overlayActive = false;
 		middleText.GetComponent<UIPanel>().enabled = false;
 		pauseButtonsPanel.GetComponent<UIPanel>().enabled = false;
@@ -1295,28 +1295,28 @@ public class UIController : MonoBehaviour
 
 	private void ScaleButtons(float scale)
 	{
-		Vector3 localScale = new Vector3(scale, scale, scale);
-		Vector3 localScale2 = new Vector3(0.7f, 0.7f, 0.7f);
+		Vector3 buttonScale = new Vector3(scale, scale, scale);
+		Vector3 smallButtonScale = new Vector3(0.7f, 0.7f, 0.7f);
 		levelScoreObject.transform.localScale = new Vector3(levelScoreObject.transform.localScale.x * 0.75f, levelScoreObject.transform.localScale.y * 0.75f, levelScoreObject.transform.localScale.z * 0.75f);
 		if (scale == 0.9f)
 		{
-			stop_recording_button.transform.localScale = localScale;
-			restart_button.transform.localScale = localScale;
+			stop_recording_button.transform.localScale = buttonScale;
+			restart_button.transform.localScale = buttonScale;
 		}
 		else
 		{
-			stop_recording_button.transform.localScale = localScale2;
-			restart_button.transform.localScale = localScale2;
+			stop_recording_button.transform.localScale = smallButtonScale;
+			restart_button.transform.localScale = smallButtonScale;
 		}
-		joystickOuter.transform.localScale = localScale;
-		button_One_Up.transform.localScale = localScale;
-		pump_button.transform.localScale = localScale;
-		spin_button.transform.localScale = localScale;
+		joystickOuter.transform.localScale = buttonScale;
+		button_One_Up.transform.localScale = buttonScale;
+		pump_button.transform.localScale = buttonScale;
+		spin_button.transform.localScale = buttonScale;
 	}
 
-	private void ToggleAltTrickTexture(int num)
+	private void ToggleAltTrickTexture(int textureNumber)
 	{
-		switch (num)
+		switch (textureNumber)
 		{
 		case 1:
 			button_One_Up_Sprite.spriteName = "alt_trick_button1";
@@ -1396,18 +1396,18 @@ public class UIController : MonoBehaviour
 		TopTextTweenIn(text, 0f);
 	}
 
-	public void TopTextTweenIn(string text, float d)
+	public void TopTextTweenIn(string text, float delay)
 	{
 		if (topTextVisible)
 		{
-			GameManager.Instance.messageQueue.Add(new KeyValuePair<string, float>(text, d));
+			GameManager.Instance.messageQueue.Add(new KeyValuePair<string, float>(text, delay));
 			return;
 		}
 		topTextVisible = true;
 		topText.transform.position = challengeText_In.transform.position;
-		object[] parms = new object[2] { text, d };
+		object[] parms = new object[2] { text, delay };
 		StartCoroutine("TweenTopTextWithDelay", parms);
-		StartCoroutine("TopTextTweenOut", d);
+		StartCoroutine("TopTextTweenOut", delay);
 	}
 
 	public void PauseMenuMessage(string message)
@@ -1499,8 +1499,7 @@ public class UIController : MonoBehaviour
 	{
 		LevelMusicController levelMusicController = (LevelMusicController)UnityEngine.Object.FindObjectOfType(typeof(LevelMusicController));
 		levelMusicController.FadeOutMusic();
-		float time = 1.2f;
-		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(time));
+		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(1.2f));
 		Application.LoadLevel(sceneName);
 	}
 
@@ -1591,81 +1590,81 @@ public class UIController : MonoBehaviour
 		}
 		finalText = finalText + segmentContinutation + spinText + backflipText + frontflipText + currentTrickText;
 		trickList.text = finalText;
-		int num = trickList.processedText.Split('\n').Length;
-		if (num > 2)
+		int lineCount = trickList.processedText.Split('\n').Length;
+		if (lineCount > 2)
 		{
-			string[] array = trickList.processedText.Split('\n');
-			trickList.text = "... " + array[array.Length - 2] + " " + array[array.Length - 1];
+			string[] lines = trickList.processedText.Split('\n');
+			trickList.text = "... " + lines[lines.Length - 2] + " " + lines[lines.Length - 1];
 		}
 		trickList.text = trickList.text.Replace("  ", " ");
 		trickList.text = trickList.text.ToLower();
 	}
 
-	private string BackflipText(int num)
+	private string BackflipText(int numFlips)
 	{
-		if (num == 0)
+		if (numFlips == 0)
 		{
 			return string.Empty;
 		}
-		if (num == 1)
+		if (numFlips == 1)
 		{
 			return "Backflip";
 		}
-		if (num == 2)
+		if (numFlips == 2)
 		{
 			return "Double Backflip";
 		}
-		if (num == 3)
+		if (numFlips == 3)
 		{
 			return "Triple Backflip";
 		}
-		if (num == 4)
+		if (numFlips == 4)
 		{
 			return "Quad Backflip";
 		}
 		return "Insane Backflip";
 	}
 
-	private string FrontflipText(int num)
+	private string FrontflipText(int numFlips)
 	{
-		if (num == 0)
+		if (numFlips == 0)
 		{
 			return string.Empty;
 		}
-		if (num == 1)
+		if (numFlips == 1)
 		{
 			return "Frontflip";
 		}
-		if (num == 2)
+		if (numFlips == 2)
 		{
 			return "Double Frontflip";
 		}
-		if (num == 3)
+		if (numFlips == 3)
 		{
 			return "Triple Frontflip";
 		}
-		if (num == 4)
+		if (numFlips == 4)
 		{
 			return "Quad Frontflip";
 		}
 		return "Insane Frontflip";
 	}
 
-	private string RepeatingTrickText(int num)
+	private string RepeatingTrickText(int numRepeats)
 	{
-		if (num == 1)
+		if (numRepeats == 1)
 		{
 			return string.Empty;
 		}
-		if (num == 2)
+		if (numRepeats == 2)
 		{
 			return "Double ";
 		}
-		if (num == 3)
+		if (numRepeats == 3)
 		{
 			return "Triple ";
 		}
-		if (num == 4)
+		if (numRepeats == 4)
 		{
 			return "Quad ";
 		}
