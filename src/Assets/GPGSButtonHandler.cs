@@ -7,7 +7,7 @@ public class GPGSButtonHandler : MonoBehaviour {
     
     void Start () {
 
-        EventDelegate.Callback ahievementsClick = delegate() {
+        EventDelegate.Callback achievementsClick = delegate() {
 			Debug.Log("SHOW ACHIEVEMENTS");
 
 			if (PlayGameServices.isSignedIn()) {
@@ -29,7 +29,7 @@ public class GPGSButtonHandler : MonoBehaviour {
 			}
 		};
 
-		EventDelegate achievementsButtonEventDelegate = new EventDelegate(ahievementsClick);
+		EventDelegate achievementsButtonEventDelegate = new EventDelegate(achievementsClick);
 		EventDelegate leaderboardsButtonEventDelegate = new EventDelegate(leaderboardsClick);
 		
 		AchievementsButton.GetComponent<UIButton> ().onClick.Add (achievementsButtonEventDelegate);

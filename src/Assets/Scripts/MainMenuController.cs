@@ -82,8 +82,7 @@ public class MainMenuController : MonoBehaviour {
 		gpgsButtonTweenTransform = GameObject.Find("GPGS Buttons").GetComponent<TweenTransform>();
 		
 		
-		var gc = gpgsButtonTweenTransform.gameObject.transform.FindChild("GameCircle").gameObject;
-		gc.SetActive(false);
+		gpgsButtonTweenTransform.transform.FindChild("GameCircle").gameObject.SetActive(false);
 		
 		logo = GameObject.Find("Logo");
 		logoScale = GameObject.Find("Logo").GetComponent<TweenScale>();
@@ -325,7 +324,7 @@ public class MainMenuController : MonoBehaviour {
 			}
 			else if(selectedRiderModel == 1 && direction == 1)
 			{
-				selectedRiderModel = 6;
+				selectedRiderModel = numRiderModels;
 			}
 			else if(direction == 2)
 			{

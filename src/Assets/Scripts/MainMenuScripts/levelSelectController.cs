@@ -55,8 +55,7 @@ public class levelSelectController : MonoBehaviour {
 			GameManager.Instance.panelPosition = containerPanel.transform.localPosition;
 			GameManager.Instance.clippingPanelPosition = containerPanel.clipOffset;
 			
-			Vector3 pos = new Vector3(0, -25, 0);
-			GameManager.Instance.springPanelPosition = pos;
+			GameManager.Instance.springPanelPosition = new Vector3(0, -25, 0);
 		}	
 	}
 	
@@ -65,32 +64,32 @@ public class levelSelectController : MonoBehaviour {
 		
 		springpanel.target = GameManager.Instance.springPanelPosition;
 		
-		highScoreLabel = transform.gameObject.transform.Find("1. High Score").GetComponent<UILabel>();
-		levelNameLabel = transform.gameObject.transform.Find("2. Level Title").GetComponent<UILabel>();
+		highScoreLabel = transform.Find("1. High Score").GetComponent<UILabel>();
+		levelNameLabel = transform.Find("2. Level Title").GetComponent<UILabel>();
 		
 		difficultyHighlight = gameObject.transform.Find("3d. Difficulty Highlight").gameObject;
-		highlightEasy = transform.gameObject.transform.Find("3d. Easy_Position").gameObject;
-		highlightMedium = transform.gameObject.transform.Find("3d. Medium_Position").gameObject;
-		highlightHard = transform.gameObject.transform.Find("3d. Hard_Position").gameObject;
+		highlightEasy = transform.Find("3d. Easy_Position").gameObject;
+		highlightMedium = transform.Find("3d. Medium_Position").gameObject;
+		highlightHard = transform.Find("3d. Hard_Position").gameObject;
 		
 		
-		challenge1Label = transform.gameObject.transform.Find("5. Challenge1").GetComponent<UILabel>();
-		challenge2Label= transform.gameObject.transform.Find("6. Challenge2").GetComponent<UILabel>();
-		challenge3Label= transform.gameObject.transform.Find("7. Challenge3").GetComponent<UILabel>();
-		challenge4Label= transform.gameObject.transform.Find("8. Challenge4").GetComponent<UILabel>();
+		challenge1Label = transform.Find("5. Challenge1").GetComponent<UILabel>();
+		challenge2Label= transform.Find("6. Challenge2").GetComponent<UILabel>();
+		challenge3Label= transform.Find("7. Challenge3").GetComponent<UILabel>();
+		challenge4Label= transform.Find("8. Challenge4").GetComponent<UILabel>();
 		
-		challenge_Sprite_1 = transform.gameObject.transform.Find("5. Challenge1/Challenge_Sprite_1/Challenge_Sprite_1_dot").GetComponent<UISprite>();
-		challenge_Sprite_2 = transform.gameObject.transform.Find("6. Challenge2/Challenge_Sprite_2/Challenge_Sprite_2_dot").GetComponent<UISprite>();
-		challenge_Sprite_3 = transform.gameObject.transform.Find("7. Challenge3/Challenge_Sprite_3/Challenge_Sprite_3_dot").GetComponent<UISprite>();
-		challenge_Sprite_4 = transform.gameObject.transform.Find("8. Challenge4/Challenge_Sprite_4/Challenge_Sprite_4_dot").GetComponent<UISprite>();
+		challenge_Sprite_1 = transform.Find("5. Challenge1/Challenge_Sprite_1/Challenge_Sprite_1_dot").GetComponent<UISprite>();
+		challenge_Sprite_2 = transform.Find("6. Challenge2/Challenge_Sprite_2/Challenge_Sprite_2_dot").GetComponent<UISprite>();
+		challenge_Sprite_3 = transform.Find("7. Challenge3/Challenge_Sprite_3/Challenge_Sprite_3_dot").GetComponent<UISprite>();
+		challenge_Sprite_4 = transform.Find("8. Challenge4/Challenge_Sprite_4/Challenge_Sprite_4_dot").GetComponent<UISprite>();
 		
-		star1 = transform.gameObject.transform.Find("1a. Difficulty/Star 1").GetComponent<UISprite>();
-		star2 = transform.gameObject.transform.Find("1a. Difficulty/Star 2").GetComponent<UISprite>();
-        star3 = transform.gameObject.transform.Find("1a. Difficulty/Star 3").GetComponent<UISprite>();
-        star4 = transform.gameObject.transform.Find("1a. Difficulty/Star 4").GetComponent<UISprite>();
-        star5 = transform.gameObject.transform.Find("1a. Difficulty/Star 5").GetComponent<UISprite>();
+		star1 = transform.Find("1a. Difficulty/Star 1").GetComponent<UISprite>();
+		star2 = transform.Find("1a. Difficulty/Star 2").GetComponent<UISprite>();
+        star3 = transform.Find("1a. Difficulty/Star 3").GetComponent<UISprite>();
+        star4 = transform.Find("1a. Difficulty/Star 4").GetComponent<UISprite>();
+        star5 = transform.Find("1a. Difficulty/Star 5").GetComponent<UISprite>();
 				
-		progressSlider = transform.gameObject.transform.Find("4. Progress Bar").GetComponent<UISlider>();
+		progressSlider = transform.Find("4. Progress Bar").GetComponent<UISlider>();
 		
 		levelData = GameManager.Instance.ReturnChallengesForLevel(levelNumber);
 		
@@ -158,59 +157,59 @@ public class levelSelectController : MonoBehaviour {
 	
 	void SetProgressSlider()
 	{
-		int uncompletedCount = 0;		
+		int completedCount = 0;		
 		
 				
 		
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelCompleted") == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 1) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 1) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 1) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 2) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 2) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 2) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 3) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 3) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 3) == 1)
 		{
-			uncompletedCount++;
+			completedCount++;
 		}				
 		
 				
-		if(uncompletedCount == 0)
+		if(completedCount == 0)
 		{
 			progressSlider.value = 0.0f;
 		}
 		else
 		{
-			StartCoroutine("AnimateSlider", (uncompletedCount / 10.0f));
+			StartCoroutine("AnimateSlider", (completedCount / 10.0f));
 		}		
 	}
 	

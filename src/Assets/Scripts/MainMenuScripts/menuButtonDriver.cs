@@ -43,8 +43,7 @@ public class menuButtonDriver : MonoBehaviour {
 
                     if (Application.platform == RuntimePlatform.Android)
                     {
-                        bool unknown = true;
-                        EtceteraAndroid.showToast("tap back again to exit", unknown);
+                        EtceteraAndroid.showToast("tap back again to exit", true);
                     }
 
                     StartCoroutine("ResetBackActive");
