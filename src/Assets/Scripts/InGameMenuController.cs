@@ -130,7 +130,7 @@ public class InGameMenuController : MonoBehaviour {
 		levelNameLabel.text = levelData.levelName;
 		levelScoreLabel.text = levelData.levelName;
 
-		MoveDifficultyHightlight();
+		MoveDifficultyHighlight();
 		SetProgressSlider();
 	}
 	
@@ -442,7 +442,7 @@ public class InGameMenuController : MonoBehaviour {
 		levelScoreLabel.text = levelData.levelName;
 
 		UpdateFinishedSprites();
-		MoveDifficultyHightlight();
+		MoveDifficultyHighlight();
 		ResetSpriteTweens();
 		SetHighScore();
 		levelNameLabel.alpha = 1f;
@@ -575,7 +575,7 @@ public class InGameMenuController : MonoBehaviour {
 
 	}
 
-	private void MoveDifficultyHightlight () {
+	private void MoveDifficultyHighlight () {
 		if(currentDifficulty == 1){
 			difficultyHighlightPosition = 1;
 			difficultyHighlight.transform.position = highlightEasy.transform.position;

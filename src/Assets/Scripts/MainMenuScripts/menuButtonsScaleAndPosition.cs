@@ -5,7 +5,7 @@ public class menuButtonsScaleAndPosition : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		CalculateScreenWidth();
+		ApplyButtonSize();
 	}
 	
 	// Update is called once per frame
@@ -26,7 +26,7 @@ public class menuButtonsScaleAndPosition : MonoBehaviour {
 		}
 	}
 	
-	void CalculateScreenWidth()
+	void ApplyButtonSize()
 	{   
 		if(Application.isEditor)
 		{

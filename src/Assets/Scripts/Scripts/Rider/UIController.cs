@@ -209,7 +209,7 @@ public class UIController : MonoBehaviour
 	{
 		GetUIButtons();
 		SetButtonsEnabled();
-		CalculateScreenWidth();
+		ApplyButtonSize();
 	}
 
 	private void Start()
@@ -1275,7 +1275,7 @@ public class UIController : MonoBehaviour
 		record_button_bottom.GetComponent<UIButton>().isEnabled = true;
 	}
 
-	private void CalculateScreenWidth()
+	private void ApplyButtonSize()
 	{
 		if (PlayerPrefs.GetInt("buttonSize") == 3)
 		{

@@ -68,7 +68,7 @@ public class levelDetailsController : MonoBehaviour
 		SetHighScore();
 		UpdateFinishedSprites();
 		
-		MoveDifficultyHihtlight();
+		MoveDifficultyHighlight();
 		StartCoroutine("delayBeforeTweening");
 	}
 	
@@ -273,7 +273,7 @@ public class levelDetailsController : MonoBehaviour
 		
 	}
 	
-	void MoveDifficultyHihtlight()
+	void MoveDifficultyHighlight()
 	{
 		if(currentDifficulty == 1)
 		{
