@@ -93,8 +93,7 @@ public class ScoreController : MonoBehaviour
 
     public float TrickPointReduction(Trick trick)
     {
-        float reduction = 1f + trickRegister[trick.id] / 10f;
-        return reduction;
+        return 1f + trickRegister[trick.id] / 10f;
     }
 
     public void logFlip(Trick trick)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class shadowController : MonoBehaviour
 {
-    GameObject GO;
+    GameObject target;
     private bool shouldDisplayShadows = false;
     public float shadowHeight;
     public int riderOrBike;
@@ -13,11 +13,11 @@ public class shadowController : MonoBehaviour
         proj = transform.GetComponent<Projector>();
         if (riderOrBike == 1)
         {
-            GO = GameObject.Find("HipControl");
+            target = GameObject.Find("HipControl");
         }
         else
         {
-            GO = GameObject.Find("Bike");
+            target = GameObject.Find("Bike");
         }
 
         if (PlayerPrefs.GetInt("graphicsQuality") == 1)
@@ -51,7 +51,7 @@ public class shadowController : MonoBehaviour
     {
         if (shouldDisplayShadows)
         {
-            Vector3 shadowPos = new Vector3(GO.transform.position.x, GO.transform.position.y + shadowHeight, GO.transform.position.z);
+            Vector3 shadowPos = new Vector3(target.transform.position.x, target.transform.position.y + shadowHeight, target.transform.position.z);
             transform.position = shadowPos;
         }
     }

@@ -9,24 +9,16 @@ public class textureController : MonoBehaviour
         switch (skyType)
         {
             case 1:
-                Material skyWoodland;
-                skyWoodland = (Material)Resources.Load("woodland_sky", typeof(Material));
-                GetComponent<MeshRenderer>().material = skyWoodland;
+                GetComponent<MeshRenderer>().material = (Material)Resources.Load("woodland_sky", typeof(Material));
                 break;
             case 2:
-                Material skyCanyon;
-                skyCanyon = (Material)Resources.Load("canyon_sky", typeof(Material));
-                GetComponent<MeshRenderer>().material = skyCanyon;
+                GetComponent<MeshRenderer>().material = (Material)Resources.Load("canyon_sky", typeof(Material));
                 break;
             case 3:
-                Material skyRanch;
-                skyRanch = (Material)Resources.Load("ranch_sky", typeof(Material));
-                GetComponent<MeshRenderer>().material = skyRanch;
+                GetComponent<MeshRenderer>().material = (Material)Resources.Load("ranch_sky", typeof(Material));
                 break;
             case 4:
-                Material skyMountains;
-                skyMountains = (Material)Resources.Load("mountain_sky_DIF", typeof(Material));
-                GetComponent<MeshRenderer>().material = skyMountains;
+                GetComponent<MeshRenderer>().material = (Material)Resources.Load("mountain_sky_DIF", typeof(Material));
                 break;
         }
     }

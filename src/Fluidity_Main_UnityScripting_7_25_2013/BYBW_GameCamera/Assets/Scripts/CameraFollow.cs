@@ -72,18 +72,16 @@ public class CameraFollow : MonoBehaviour {
 			avgCounter += 1;
 		}
 		
-		float div = 0;
+		float sum = 0;
 		foreach (float avg in avgBikeSpeed){
-			int tmp = (int)avg;
-			div += (float)tmp;
+			sum += (int)avg;
 		}
 		
-		div = div/avgSize;
-		return div;
+		return sum/avgSize;
 	}
 	
 	public void ResetCameraLocation() {
-		avgBikeSpeed = new float[200];
+		avgBikeSpeed = new float[avgSize];
 		transform.position = initialPosition; 
 		transform.eulerAngles = initialRotation;
 		cameraStopped = false;

@@ -35,14 +35,12 @@ public class CameraFollow_OverShoulder : MonoBehaviour {
 			avgCounter += 1;
 		}
 		
-		float div = 0;
+		float sum = 0;
 		foreach (float avg in avgBikeSpeed){
-			int tmp = (int)avg;
-			div += (float)tmp;
+			sum += (int)avg;
 		}
 		
-		div = div/avgSize;
-		return div;
+		return sum/avgSize;
 	}
 	
 	public void ResetCameraLocation() {
