@@ -51,51 +51,48 @@ public class challengeController : MonoBehaviour {
 		}
 		
 		// No unlocks available
-		GameUnlock gameUnlock = new GameUnlock(string.Empty, 0, string.Empty, string.Empty);
-		return gameUnlock;
+		return new GameUnlock(string.Empty, 0, string.Empty, string.Empty);
 	}
 	
 	private int CalculateNoCompletedChallenges() {
-		int challengesCompleted = 0;
-		
-		challengesCompleted = GameManager.Instance.CalculateNoCompletedChallenges();
+		int challengesCompleted = GameManager.Instance.CalculateNoCompletedChallenges();
 		 
 		int existCheckLevelAll = PlayerPrefs.GetInt("Level" + GameManager.Instance.levelIdentifier + "_levelCompleted");
 		int existCheckLevelScore = PlayerPrefs.GetInt("Level" + GameManager.Instance.levelIdentifier + "_levelScore" + currentChallengeDifficulty);
 		int existCheckTrickScore = PlayerPrefs.GetInt("Level" + GameManager.Instance.levelIdentifier + "_trickScore" + currentChallengeDifficulty);
 		int existCheckTargetTrick = PlayerPrefs.GetInt("Level" + GameManager.Instance.levelIdentifier + "_targetTrick" + currentChallengeDifficulty);
 		
-		int temp1 = 0;
-		int temp2 = 0;
-		int temp3 = 0;
-		int temp4 = 0;
+		int newLevelCompleted = 0;
+		int newTargetTrick = 0;
+		int newTrickScore = 0;
+		int newLevelScore = 0;
  
 		if (existCheckLevelAll == 0)
 		{
 			if (levelCompleted) {
-				temp1 = 1; 
+				newLevelCompleted = 1; 
 			}
 		}
 		if (existCheckLevelScore == 0)
 		{
 			if (levelScoreCompleted) {
-				temp4 = 1; 
+				newLevelScore = 1; 
 			}
 		}
 		if (existCheckTrickScore == 0)
 		{
 			if (levelTrickScoreCompleted) {
-				temp3 = 1; 
+				newTrickScore = 1; 
 			}
 		}
 		if (existCheckTargetTrick == 0)
 		{
 			if (levelTrickCompleted) {
-				temp2 = 1; 
+				newTargetTrick = 1; 
 			}
 		}
 		
-		challengesCompleted += temp1 + temp2 + temp3 + temp4;
+		challengesCompleted += newLevelCompleted + newTargetTrick + newTrickScore + newLevelScore;
 		
 		return challengesCompleted;
 	}
@@ -184,36 +181,36 @@ public class challengeController : MonoBehaviour {
 		}
 	}
 	
-	public void CheckTrick(List<TrickSegment> trick1) {
+	public void CheckTrick(List<TrickSegment> currentTrick) {
 		
-		List<TrickSegment> trick2 = currentChallenge.targetTrick1;
+		List<TrickSegment> targetTrick = currentChallenge.targetTrick1;
 		if (currentChallengeDifficulty == 2) {
-			trick2 = currentChallenge.targetTrick2;
+			targetTrick = currentChallenge.targetTrick2;
 		} else if (currentChallengeDifficulty == 3) {
-			trick2 = currentChallenge.targetTrick3;
+			targetTrick = currentChallenge.targetTrick3;
 		}
 		
 		// Check if the two match
-		if (trick1.Count != trick2.Count)
+		if (currentTrick.Count != targetTrick.Count)
 			return;
 		
-		for (int i = 0; i < trick1.Count; i++) {
-			if (trick1[i].numBackflips != trick2[i].numBackflips) {
+		for (int i = 0; i < currentTrick.Count; i++) {
+			if (currentTrick[i].numBackflips != targetTrick[i].numBackflips) {
 				return;
 			}
-			if (trick1[i].numFrontflips != trick2[i].numFrontflips) {
+			if (currentTrick[i].numFrontflips != targetTrick[i].numFrontflips) {
 				return;
 			}
-			if (trick1[i].numSpins != trick2[i].numSpins) {
-				return;
-			}
-			
-			if (trick1[i].tricks.Count != trick2[i].tricks.Count) {
+			if (currentTrick[i].numSpins != targetTrick[i].numSpins) {
 				return;
 			}
 			
-			for (int j = 0; j < trick1[i].tricks.Count; j++) {
-				if (trick1[i].tricks[j].id != trick2[i].tricks[j].id) {
+			if (currentTrick[i].tricks.Count != targetTrick[i].tricks.Count) {
+				return;
+			}
+			
+			for (int j = 0; j < currentTrick[i].tricks.Count; j++) {
+				if (currentTrick[i].tricks[j].id != targetTrick[i].tricks[j].id) {
 					return;
 				}
 			}
@@ -244,8 +241,8 @@ public class challengeController : MonoBehaviour {
 		}
 	}
 	
-	public void SetLevelCompleted(bool lc) {
-		if (lc) {
+	public void SetLevelCompleted(bool completed) {
+		if (completed) {
 			levelCompleted = true;
 		}
 	}

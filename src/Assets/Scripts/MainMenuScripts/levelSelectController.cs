@@ -157,59 +157,59 @@ public class levelSelectController : MonoBehaviour {
 	
 	void SetProgressSlider()
 	{
-		int completedCount = 0;		
+		int numCompleted = 0;		
 		
 				
 		
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelCompleted") == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 1) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 1) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 1) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 2) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 2) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 2) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_levelScore" + 3) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_trickScore" + 3) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level" + levelNumber + "_targetTrick" + 3) == 1)
 		{
-			completedCount++;
+			numCompleted++;
 		}				
 		
 				
-		if(completedCount == 0)
+		if(numCompleted == 0)
 		{
 			progressSlider.value = 0.0f;
 		}
 		else
 		{
-			StartCoroutine("AnimateSlider", (completedCount / 10.0f));
+			StartCoroutine("AnimateSlider", (numCompleted / 10.0f));
 		}		
 	}
 	

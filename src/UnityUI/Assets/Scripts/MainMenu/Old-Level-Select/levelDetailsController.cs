@@ -88,58 +88,58 @@ public class levelDetailsController : MonoBehaviour
 	
 	void SetProgressSlider()
 	{
-		int max = 0;
+		int numCompleted = 0;
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelCompleted")==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
 		StopCoroutine("AnimateSlider");
-		if(max==0)
+		if(numCompleted==0)
 		{
 			progressSlider.value = 0f;
 		} else 
 		{
-			StartCoroutine("AnimateSlider", max/10.0f);
+			StartCoroutine("AnimateSlider", numCompleted/10.0f);
 		}
 		
 	}
@@ -222,9 +222,9 @@ public class levelDetailsController : MonoBehaviour
 			challenge2Label.text = "Score "+levelData.levelScore1+" points";
 			challenge3Label.text = "Do a "+levelData.trickScore1+" point trick";
 		
-			string test = levelData.targetTrickName1[0].ToString();
+			string firstLetter = levelData.targetTrickName1[0].ToString();
 			
-			if(test=="A" || test=="E" || test=="I" || test=="O" || test=="U")
+			if(firstLetter=="A" || firstLetter=="E" || firstLetter=="I" || firstLetter=="O" || firstLetter=="U")
 			{
 				challenge4Label.text = "Do an "+levelData.targetTrickName1.ToLower();
 			} else 
@@ -239,9 +239,9 @@ public class levelDetailsController : MonoBehaviour
 			challenge2Label.text = "score "+levelData.levelScore2+" points";
 			challenge3Label.text = "Do a "+levelData.trickScore2+" point trick";
 		
-			string test = levelData.targetTrickName2[0].ToString();
+			string firstLetter = levelData.targetTrickName2[0].ToString();
 			
-			if(test=="A" || test=="E" || test=="I" || test=="O" || test=="U")
+			if(firstLetter=="A" || firstLetter=="E" || firstLetter=="I" || firstLetter=="O" || firstLetter=="U")
 			{
 				challenge4Label.text = "Do an "+levelData.targetTrickName2.ToLower();
 			} else 
@@ -254,9 +254,9 @@ public class levelDetailsController : MonoBehaviour
 			challenge2Label.text = "Score "+levelData.levelScore3+" points";
 			challenge3Label.text = "Do a "+levelData.trickScore3+" point trick";
 			
-			string test = levelData.targetTrickName3[0].ToString();
+			string firstLetter = levelData.targetTrickName3[0].ToString();
 			
-			if(test=="A" || test=="E" || test=="I" || test=="O" || test=="U")
+			if(firstLetter=="A" || firstLetter=="E" || firstLetter=="I" || firstLetter=="O" || firstLetter=="U")
 			{
 				challenge4Label.text = "Do an "+levelData.targetTrickName3.ToLower();
 			} else 

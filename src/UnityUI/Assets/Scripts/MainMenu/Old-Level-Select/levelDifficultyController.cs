@@ -15,7 +15,7 @@ public class levelDifficultyController : MonoBehaviour {
 	BoxCollider coll;
 	
 	UISlider progressSlider;
-	UILabel percentageComplete;
+	UILabel percentCompleteLabel;
 	
 	List<string> levelNames;
 	
@@ -28,7 +28,7 @@ public class levelDifficultyController : MonoBehaviour {
 		star5 = transform.Find("Stars/Star 5").GetComponent<UISprite>();
 		
 		progressSlider = transform.Find("Progress Bar").GetComponent<UISlider>();
-		percentageComplete = transform.Find("Percent Complete Text").GetComponent<UILabel>();
+		percentCompleteLabel = transform.Find("Percent Complete Text").GetComponent<UILabel>();
 		
 		coll = transform.GetComponent<BoxCollider>();
 		
@@ -105,14 +105,14 @@ public class levelDifficultyController : MonoBehaviour {
 			challengesLeftToUnlock = GameManager.Instance.NumOfChallengesTilUnlock("unlockWorld5");
 		}
 		
-		percentageComplete.color = new Color(1.0f,0.66666668f, 0);
+		percentCompleteLabel.color = new Color(1.0f,0.66666668f, 0);
 		
 		if(challengesLeftToUnlock==1)
 		{
-			percentageComplete.text = challengesLeftToUnlock+" CHALLENGE TO UNLOCK!";
+			percentCompleteLabel.text = challengesLeftToUnlock+" CHALLENGE TO UNLOCK!";
 		} else 
 		{
-			percentageComplete.text = challengesLeftToUnlock+" CHALLENGES TO UNLOCK!";
+			percentCompleteLabel.text = challengesLeftToUnlock+" CHALLENGES TO UNLOCK!";
 		}
 		
 		
@@ -150,62 +150,62 @@ public class levelDifficultyController : MonoBehaviour {
 	
 	void SetProgressSlider()
 	{
-		int max = 0;
+		int numCompleted = 0;
 		int levelCount = levelNames.Count;
 		
 		foreach(string name in levelNames)
 		{
 			if(PlayerPrefs.GetInt("Level"+name+"_levelCompleted")==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_levelScore"+1)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_trickScore"+1)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_targetTrick"+1)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			
 			if(PlayerPrefs.GetInt("Level"+name+"_levelScore"+2)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_trickScore"+2)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_targetTrick"+2)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			
 			if(PlayerPrefs.GetInt("Level"+name+"_levelScore"+3)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_trickScore"+3)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 			if(PlayerPrefs.GetInt("Level"+name+"_targetTrick"+3)==1)
 			{
-				max++;
+				numCompleted++;
 			}
 		}
 		
-		if(max==0)
+		if(numCompleted==0)
 		{
 			progressSlider.value = 0f;
 		} else 
 		{
-			StartCoroutine("AnimateSlider", max/(levelCount*10.0f));
-			StartCoroutine("AnimatePercentComplete", max/(levelCount*10.0f));
+			StartCoroutine("AnimateSlider", numCompleted/(levelCount*10.0f));
+			StartCoroutine("AnimatePercentComplete", numCompleted/(levelCount*10.0f));
 		}
 		
 	}
@@ -240,12 +240,12 @@ public class levelDifficultyController : MonoBehaviour {
 		{
 			percentComplete = i*100;
 			
-			percentageComplete.text = (int)percentComplete+"% COMPLETE";
+			percentCompleteLabel.text = (int)percentComplete+"% COMPLETE";
 			yield return null;
 			i+= target/(60/timeMult);
 		}
 		
-		percentageComplete.text = (int)(target*100)+"% COMPLETE";
+		percentCompleteLabel.text = (int)(target*100)+"% COMPLETE";
 	}
 	
 	void OnClick()

@@ -40,57 +40,57 @@ public class levelItemController : MonoBehaviour
 	
 	void SetProgressSlider()
 	{
-		int max = 0;
+		int numCompleted = 0;
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelCompleted")==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+1)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+2)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_levelScore"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_trickScore"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		if(PlayerPrefs.GetInt("Level"+levelNumber+"_targetTrick"+3)==1)
 		{
-			max++;
+			numCompleted++;
 		}
 		
-		if(max==0)
+		if(numCompleted==0)
 		{
 			progressSlider.value = 0f;
 		} else 
 		{
-			StartCoroutine("AnimateSlider", max/10.0f);
+			StartCoroutine("AnimateSlider", numCompleted/10.0f);
 		}
 	}
 	
