@@ -367,7 +367,7 @@ public class ScoreController : MonoBehaviour
         Debug.Log("Tester - Level" + levelNumber + "_highscore: " + PlayerPrefs.GetInt("Level" + levelNumber + "_highScore"));
         if (currentLevelScore > previousHighScore && PlayerPrefs.GetInt("glitchModeEnabled") == 0 && PlayerPrefs.GetInt("advancedGrindsEnabled") == 0)
         {
-            PlayGameServices.submitScore(GameManager.Instance.currentLevelChallenges.leaderBoardID, (long)currentLevelScore);
+            PlayGameServices.submitScore(GameManager.Instance.currentLevelChallenges.leaderBoardID, currentLevelScore);
             uiController.TopTextTweenIn("New high score!", 0.4f);
             PlayerPrefs.SetInt("Level" + levelNumber + "_highScore", currentLevelScore);
             previousHighScore = currentLevelScore;

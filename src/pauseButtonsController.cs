@@ -8,8 +8,7 @@ public class pauseButtonsController : MonoBehaviour {
 	void Start () {
 		inputManager = GameObject.Find("2. Player").GetComponent<inputManager>();
 		//Disable the next level button if we are on the final level in the current level list and it's not replay level
-		System.Collections.Generic.List<string> currentLevelList = new System.Collections.Generic.List<string>();
-		currentLevelList = GameManager.Instance.ReturnCurrentLevelList();
+		System.Collections.Generic.List<string> currentLevelList = GameManager.Instance.ReturnCurrentLevelList();
         if (gameObject.name == "nextLevelButton" && currentLevelList[currentLevelList.Count-1] == GameManager.Instance.levelIdentifier)
 		{
 			gameObject.GetComponent<UIButton>().isEnabled = false;
