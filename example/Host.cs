@@ -25,11 +25,8 @@ public static class Host
         UICamera.hoveredObject = null;
         MoreGamesButton.IsMoreGamesOpen = false;
         MoreGamesButton.MoreGamesJustClosed = false;
-        foreach (string name in SceneLoader.Names())
-        {
-            string scene = name;
+        foreach (string scene in SceneLoader.Names())
             if (!scene.StartsWith("level")) Engine.RegisterScene(scene, () => SceneLoader.Build(scene));
-        }
         foreach (LevelChallenge level in GameManager.Instance.challengeDictionary.Values)
         {
             string world = "level " + level.levelWorld;   // the level, with its world's sky

@@ -281,8 +281,7 @@ public static class SceneLoader
             Type owner = componentTypes[call.Substring(0, dot)];
             Component target = at < 0 ? built.Select(g => g.GetComponent(owner)).First(x => x != null)
                 : Find(built, value.Substring(at + 1)).GetComponent(owner);
-            value = call;
-            return new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, value.Substring(dot + 1)));
+            return new EventDelegate((EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), target, call.Substring(dot + 1)));
         }
         return Parse(type, value);
     }

@@ -20,7 +20,7 @@ public class ChallengeTests : World
     // Runs frames, noting each new top text.
     void Watch(float seconds, System.Action each = null)
     {
-        for (float t = 0; t < seconds; t += 1 / 60f)
+        for (float t = 0; t < seconds; t += Engine.FrameDuration)
         {
             Engine.Frame();
             if (each != null) each();
