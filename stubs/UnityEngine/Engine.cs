@@ -456,15 +456,15 @@ namespace UnityEngine
         }
 
         /// <summary>The up directions of the static surfaces the body's colliders touch (a ramp is a turned surface).</summary>
-        internal static List<Vector3> Supports(Rigidbody rb)
+        internal static List<Vector3> Supports(Rigidbody body)
         {
             var normals = new List<Vector3>();
             foreach (Contact c in contacts)
             {
                 if (c.trigger || !c.touching || !Usable(c)) continue;
-                Rigidbody ra = c.a.attachedRigidbody, rb2 = c.b.attachedRigidbody;
-                if (ra == rb && (rb2 == null || rb2.isKinematic)) normals.Add(c.b.transform.up);
-                if (rb2 == rb && (ra == null || ra.isKinematic)) normals.Add(c.a.transform.up);
+                Rigidbody bodyA = c.a.attachedRigidbody, bodyB = c.b.attachedRigidbody;
+                if (bodyA == body && (bodyB == null || bodyB.isKinematic)) normals.Add(c.b.transform.up);
+                if (bodyB == body && (bodyA == null || bodyA.isKinematic)) normals.Add(c.a.transform.up);
             }
             return normals;
         }
